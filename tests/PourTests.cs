@@ -53,6 +53,7 @@ public class PourTests
     [Fact]
     public void EscapeGoesBackOneSceneFromEveryPlayScene()
     {
+        GameManager.Instance.Creams = 4;
         var back = new[] { "key escape", "wait 0.1" };
         Game.Play(5, [.. back, .. back, .. back, .. back, .. back])
             .InOrder("scene 5", "scene 4", "scene 3", "scene 2", "scene 1", "scene 0");
