@@ -38,15 +38,15 @@ public static class Player
 
     static void Do(string[] words)
     {
-        var numbers = words[0] == "show" || words[0] == "key" ? null : words.Skip(words[0] == "click" || words[0] == "wait" ? 1 : 2)
-            .Select(w => float.Parse(w, CultureInfo.InvariantCulture)).ToArray();
+        float[] Numbers(int from) => words.Skip(from).Select(w => float.Parse(w, CultureInfo.InvariantCulture)).ToArray();
         switch (words[0])
         {
-            case "tap": Press(words[1], numbers.Length > 0 ? (int)numbers[0] : 0, 0); break;
-            case "hold": Press(words[1], 0, numbers[0]); break;
-            case "drag": Drag(words[1], numbers); break;
+            case "tap": Press(words[1], words.Length > 2 ? int.Parse(words[2]) : 0, 0); break;
+            case "hold": Press(words[1], 0, Numbers(2)[0]); break;
+            case "drag": Drag(words[1], Numbers(2)); break;
             case "click":
-                Engine.Mouse = new Vector3(numbers[0], numbers[1]);
+                var at = Numbers(1);
+                Engine.Mouse = new Vector3(at[0], at[1]);
                 Engine.MouseDown = true;
                 Frame();
                 break;
@@ -54,7 +54,7 @@ public static class Player
                 Engine.Keys.Add(Enum.Parse<KeyCode>(words[1], true));
                 Frame();
                 break;
-            case "wait": Frames(numbers[0]); break;
+            case "wait": Frames(Numbers(1)[0]); break;
             case "show": Show(words.Skip(1).ToArray()); break;
             default: Engine.Print($"no command '{words[0]}'"); break;
         }
