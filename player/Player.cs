@@ -2,7 +2,6 @@
 // runs the frames (60 to a second of game time) and turns typed commands into taps, holds, drags,
 // clicks and keys. It starts in scene 0 and reads commands until their end, quit, or the game quits.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
