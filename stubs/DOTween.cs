@@ -125,17 +125,16 @@ namespace DG.Tweening
 
         /// <summary>To the angle z, or by it with an Add mode.</summary>
         public static Tween DORotate(this Transform t, Vector3 to, float duration, RotateMode mode = RotateMode.Fast)
-        {
-            float from = 0, end = 0;
-            return DOTween.Add(t, duration, () => { from = t.turn; end = mode == RotateMode.Fast ? to.z : from + to.z; },
-                k => t.turn = from + (end - from) * k);
-        }
+            => Turn(t, to.z, duration, mode, () => t.turn, v => t.turn = v);
 
         public static Tween DOLocalRotate(this Transform t, Vector3 to, float duration, RotateMode mode = RotateMode.Fast)
+            => Turn(t, to.z, duration, mode, () => t.localTurn, v => t.localTurn = v);
+
+        static Tween Turn(Transform t, float z, float duration, RotateMode mode, Func<float> get, Action<float> set)
         {
             float from = 0, end = 0;
-            return DOTween.Add(t, duration, () => { from = t.localTurn; end = mode == RotateMode.Fast ? to.z : from + to.z; },
-                k => t.localTurn = from + (end - from) * k);
+            return DOTween.Add(t, duration, () => { from = get(); end = mode == RotateMode.Fast ? z : from + z; },
+                k => set(from + (end - from) * k));
         }
 
         /// <summary>Swings about z, fading when fadeOut is set, and ends where it began.</summary>
