@@ -62,9 +62,9 @@ public class Main_Menu : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // GetKey is true on every frame the key is held, so a new tween starts each frame. No
-        // moves the popup back to x = -7.
-        if (Input.GetKey(KeyCode.Escape))
+        // GetKeyDown is true only on the frame the key goes down, so a held key starts one tween.
+        // No moves the popup back to x = -7.
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             PopUp.transform.DOMove(new Vector3(-0.03f, 0, 0), 0.2f).SetEase(Ease.Linear);
         }

@@ -42,10 +42,10 @@ public class Scene1 : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
-            // GetKey is true on every frame the key is held, so the load may be requested on
-            // several frames.
+            // GetKeyDown is true only on the frame the key goes down, so a held key goes back one
+            // scene, not on through the scenes that load while it is held.
             SceneManager.LoadScene(0);
         }
         // Fill_Bar true means the bar is idle. Start sets it true so nothing fills until Play_Anim

@@ -125,7 +125,7 @@ public class Scene2 : MonoBehaviour {
             }
         }
 
-        if (Input.GetKey(KeyCode.Escape)) {
+        if (Input.GetKeyDown(KeyCode.Escape)) {
             UnityEngine.SceneManagement.SceneManager.LoadScene(1);
         }
         // Alpha changes by 0.003 per frame, not per second. A full fade takes about 334 frames,

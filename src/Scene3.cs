@@ -63,7 +63,7 @@ public class Scene3 : MonoBehaviour {
 
     // Update is called once per frame
     void Update () {
-        if (Input.GetKey(KeyCode.Escape)) {
+        if (Input.GetKeyDown(KeyCode.Escape)) {
             UnityEngine.SceneManagement.SceneManager.LoadScene(2);
         }
         // Sprite_Val is set to 6 inside this block, so the block runs on one frame only, the frame

@@ -99,7 +99,7 @@ public class Scene4 : MonoBehaviour {
 
     // Update is called once per frame
     void Update () {
-        if (Input.GetKey(KeyCode.Escape)) {
+        if (Input.GetKeyDown(KeyCode.Escape)) {
             UnityEngine.SceneManagement.SceneManager.LoadScene(3);
         }
         if (GameManager.Instance.Fill_It == false && Cream.GetComponent<Image>().fillAmount < 1f) {

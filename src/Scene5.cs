@@ -263,9 +263,8 @@ public class Scene5 : MonoBehaviour {
     }
     // Update is called once per frame
     void Update () {
-        // GetKey is true on every held frame, so LoadScene may be requested more than once before
-        // the switch.
-        if (Input.GetKey(KeyCode.Escape)) {
+        // GetKeyDown is true only on the frame the key goes down, so a held key goes back one scene.
+        if (Input.GetKeyDown(KeyCode.Escape)) {
             SceneManager.LoadScene(4);
         }
         // Holds while every category has been used once. Setting Create_Face back to true stops

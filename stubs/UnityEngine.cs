@@ -20,6 +20,8 @@ namespace UnityEngine
         public static Action<int> BuildScene = n => { };
         public static readonly List<GameObject> Objects = new List<GameObject>();
         public static readonly HashSet<KeyCode> Keys = new HashSet<KeyCode>();
+        // The keys that were held on the frame before: a key still held is not pressed again.
+        internal static readonly HashSet<KeyCode> HeldBefore = new HashSet<KeyCode>();
         public static Vector3 Mouse;
         public static bool MouseDown, Quitting;
         internal static int? SceneToLoad;
@@ -39,6 +41,7 @@ namespace UnityEngine
             Objects.Clear();
             routines.Clear();
             Keys.Clear();
+            HeldBefore.Clear();
             time = 0;
             MouseDown = Quitting = false;
             Load(scene);
@@ -90,6 +93,8 @@ namespace UnityEngine
                 else if (o is Component c) { c.gameObject.components.Remove(c); c.destroyed = true; }
             }
             toDestroy.Clear();
+            HeldBefore.Clear();
+            HeldBefore.UnionWith(Keys);
             if (SceneToLoad is int scene) Load(scene);
         }
 
@@ -375,7 +380,8 @@ namespace UnityEngine
     public static class Input
     {
         public static Vector3 mousePosition => Engine.Mouse;
-        public static bool GetKey(KeyCode key) => Engine.Keys.Contains(key);
+        /// <summary>True on the frame the key goes down only, in whatever scene that frame runs.</summary>
+        public static bool GetKeyDown(KeyCode key) => Engine.Keys.Contains(key) && !Engine.HeldBefore.Contains(key);
         public static bool GetMouseButtonDown(int button) => button == 0 && Engine.MouseDown;
     }
 

@@ -58,4 +58,16 @@ public class PourTests
         Game.Play(5, [.. back, .. back, .. back, .. back, .. back])
             .InOrder("scene 5", "scene 4", "scene 3", "scene 2", "scene 1", "scene 0");
     }
+
+    [Fact]
+    public void EscapeHeldForSomeFramesGoesBackOneSceneOnly()
+    {
+        for (int scene = 1; scene <= 5; scene++)
+        {
+            GameManager.Instance.Creams = 4;
+            var lines = Game.Play(scene, "key escape", "key escape", "key escape", "wait 0.5", "show PopUp");
+            Assert.Equal([$"scene {scene}", $"scene {scene - 1}"], lines.Lines("scene"));
+            Assert.Empty(lines.Lines("PopUp at (-0.03"));
+        }
+    }
 }
