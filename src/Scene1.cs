@@ -251,6 +251,7 @@ public class Scene1 : MonoBehaviour
         // Finishing the mix always gives a full bar and all stars, whatever the fill was. Fill_Bar
         // is set to true first, so Update cannot change the bar after this.
         GameObject.Find("Bar").GetComponent<Image>().fillAmount = 1f;
+        Star1.SetActive(true);
         Star2.SetActive(true);
         Star3.SetActive(true);
         Destroy(GameObject.Find("Spoon").GetComponent<Drag>());
