@@ -33,7 +33,7 @@ public class Drag : MonoBehaviour
         }
         // Bottles and bags are raised to order 9 while dragged and their first child dropped to 0;
         // OnMouseUp restores 3 and 2. Each listed name needs a child at index 0.
-        if (transform.name == "Oil" || transform.name == "C_Oil" || transform.name == "Powder" || transform.name == "Powder" || transform.name == "Starch" || transform.name == "Acid")
+        if (transform.name == "Oil" || transform.name == "C_Oil" || transform.name == "Powder" || transform.name == "Starch" || transform.name == "Acid")
         {
             gameObject.GetComponent<Renderer>().sortingOrder = 9;
             transform.GetChild(0).GetComponent<Renderer>().sortingOrder = 0;
@@ -168,8 +168,8 @@ public class Drag : MonoBehaviour
 
                                 // Children of Child are pushed to sorting order 0 once mixing is
                                 // under way.
-                                for(int kr=0; kr < GameObject.Find("Child").transform.childCount; kr++) {
-                                    GameObject.Find("Child").transform.GetChild(kr).gameObject.GetComponent<Renderer>().sortingOrder = 0;
+                                for(int i=0; i < GameObject.Find("Child").transform.childCount; i++) {
+                                    GameObject.Find("Child").transform.GetChild(i).gameObject.GetComponent<Renderer>().sortingOrder = 0;
                                 }
                                 }
                             else
