@@ -243,7 +243,7 @@ public class Scene1 : MonoBehaviour
         }
     }
 
-    void Next1(tk2dSpriteAnimator arg1, tk2dSpriteAnimationClip arg2)
+    void Next1(tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip)
     {
         GameObject.Find("Clapping_S").GetComponent<AudioSource>().Play();
         GameObject.Find("Particle_1").GetComponent<ParticleSystem>().Play();
