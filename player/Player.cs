@@ -68,7 +68,7 @@ public static class Player
 
     static void Frames(float seconds)
     {
-        for (int i = (int)Math.Round(seconds * 60); i > 0 && !Engine.Quitting; i--) Frame();
+        for (int i = (int)Math.Round(seconds / Engine.FrameTime); i > 0 && !Engine.Quitting; i--) Frame();
     }
 
     /// <summary>An active object inside the view (x -3..3, y -5..5), or null.</summary>
